@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Effectobj : MonoBehaviour
+{
+	public void showeffect()
+	{
+		gameObject.SetActiveRecursively(true);
+	}
+}

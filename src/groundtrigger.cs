@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class groundtrigger : MonoBehaviour
+{
+	//飞机在地面上
+	public static bool triggered;
+}

@@ -1,0 +1,5 @@
+public class planefightinfo
+{
+	public int planeindex;
+	public FightInfo selfinfo;
+}
