@@ -585,11 +585,9 @@ public class plane_smothfollow : MonoBehaviour
 				if((int)GlobalInf.CurrentQuality>101)
 				{
 					left_jet.localScale=new Vector3(1,1,Mathf.Lerp(left_jet.localScale.z,1.3f,Time.deltaTime));
-					// Both jets lerp from left_jet's scale, so the right jet mirrors the left
-					// instead of tracking its own value.
 					if(right_jet!=null)
 					{
-						right_jet.localScale=new Vector3(1,1,Mathf.Lerp(left_jet.localScale.z,1.3f,Time.deltaTime));	
+						right_jet.localScale=new Vector3(1,1,Mathf.Lerp(right_jet.localScale.z,1.3f,Time.deltaTime));	
 					}
 				}
 			}
@@ -604,7 +602,7 @@ public class plane_smothfollow : MonoBehaviour
 					left_jet.localScale=new Vector3(1,1,Mathf.Lerp(left_jet.localScale.z,1f,Time.deltaTime));
 					if(right_jet!=null)
 					{
-						right_jet.localScale=new Vector3(1,1,Mathf.Lerp(left_jet.localScale.z,1f,Time.deltaTime));	
+						right_jet.localScale=new Vector3(1,1,Mathf.Lerp(right_jet.localScale.z,1f,Time.deltaTime));	
 					}
 				}
 			}
