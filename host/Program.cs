@@ -1,7 +1,6 @@
 // The start: does the engine's part and no more. It builds the player rig as the scene would,
 // runs frames, and takes typed commands for the player's input and the game's calls.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
