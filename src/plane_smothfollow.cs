@@ -582,7 +582,7 @@ public class plane_smothfollow : MonoBehaviour
 						speedsmoke.SetActiveRecursively(false);
 					}
 				}
-				if((int)GlobalInf.CurrentQuality>101)
+				if(GlobalInf.CurrentQuality>QualityType.middle)
 				{
 					left_jet.localScale=new Vector3(1,1,Mathf.Lerp(left_jet.localScale.z,1.3f,Time.deltaTime));
 					if(right_jet!=null)
@@ -597,7 +597,7 @@ public class plane_smothfollow : MonoBehaviour
 				{
 					speedsmoke.SetActiveRecursively(false);
 				}
-				if((int)GlobalInf.CurrentQuality>101)
+				if(GlobalInf.CurrentQuality>QualityType.middle)
 				{
 					left_jet.localScale=new Vector3(1,1,Mathf.Lerp(left_jet.localScale.z,1f,Time.deltaTime));
 					if(right_jet!=null)
@@ -965,7 +965,7 @@ public class plane_smothfollow : MonoBehaviour
 	public void rotate_empennage_android()
 	{
 		if(leftempennage==null){return;}
-		if((int)GlobalInf.PlaneCtrlType==0)
+		if(GlobalInf.PlaneCtrlType==CtrlType.joystick)
 		{
 			if(Mathf.Abs(Joystick.joystickAxis.y)>=0.1f)
 			{
@@ -1026,7 +1026,7 @@ public class plane_smothfollow : MonoBehaviour
 	public void rotate_flank_android()
 	{
 		if(leftblank==null){return;}
-		if((int)GlobalInf.PlaneCtrlType==0)
+		if(GlobalInf.PlaneCtrlType==CtrlType.joystick)
 		{
 			if(Mathf.Abs(Joystick.joystickAxis.x)>=0.1f)
 			{
