@@ -31,11 +31,6 @@ public class plane_smothfollow : MonoBehaviour
 	public float posDamping;
 	public float rotationDamping;
 	
-	private Vector3 curpos;
-	
-    private Quaternion start_ro;
-    private Quaternion end_to;
-	
 	public Transform plane_body;
 	
 	public Transform leftblank;
@@ -927,12 +922,8 @@ public class plane_smothfollow : MonoBehaviour
 	public void followmove()
 	{
 		if(target==null){return;}
-		start_ro=m_Transform.rotation;
-		end_to=target.rotation;
-		
-		curpos=Vector3.Lerp(m_Transform.position, target.position, Time.deltaTime*posDamping);
-		m_Transform.position=curpos;
-		m_Transform.rotation=Quaternion.Lerp(start_ro, end_to, Time.deltaTime*rotationDamping);
+		m_Transform.position=Vector3.Lerp(m_Transform.position, target.position, Time.deltaTime*posDamping);
+		m_Transform.rotation=Quaternion.Lerp(m_Transform.rotation, target.rotation, Time.deltaTime*rotationDamping);
 		
 		plane_body.localPosition=Vector3.Lerp(plane_body.localPosition, bodypoint.localPosition, Time.deltaTime*posDamping);
 		plane_body.localRotation=Quaternion.Lerp(plane_body.localRotation,bodypoint.localRotation, Time.deltaTime*rotationDamping);
