@@ -141,7 +141,7 @@ public class plane_smothfollow : MonoBehaviour
 	public Vector3 aimpos;
 	private Vector3 targetDir;
 	private float angle;
-	private float distence;
+	private float distance;
 	private float a;
 	private float b;
 	private float c;
@@ -471,7 +471,7 @@ public class plane_smothfollow : MonoBehaviour
 	/// </summary>
 	public float GetHPpercent()
 	{
-		return (float)PlayerHealth.CurrentHP/(float)PlayerHealth.MaxHP;
+		return (float)PlayerHealth.CurrentHP/PlayerHealth.MaxHP;
 	}
 	
 	void OnDestroy()
@@ -1075,11 +1075,11 @@ public class plane_smothfollow : MonoBehaviour
 		{
 			targetDir = bulletpos-plane_body.position;
 			angle=Vector3.Angle(targetDir,plane_body.forward);
-			distence=targetDir.magnitude;
+			distance=targetDir.magnitude;
 		
 			a=MyMath.GetPom((bulletspeed/playerspeed),2);
-			b=MyMath.GetRad(distence,angle);
-			c=distence*distence;
+			b=MyMath.GetRad(distance,angle);
+			c=distance*distance;
 			d=MyMath.GetDelta(a,b,c);
 			// A negative, NaN or infinite discriminant means no meeting point exists, so isaim is
 			// false.
